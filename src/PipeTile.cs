@@ -245,11 +245,11 @@ public class PipeTilePickup : PipeTile {
 				Segments.Add(seg2);
 			} else {
 				if (Mid == id) {
-					PipeSegment seg = new PipeSegment(pjs[0], M);
-					PipeSegment seg2 = new PipeSegment(pjs[1], M);
+					PipeSegment mseg = new PipeSegment(pjs[0], M);
+					PipeSegment mseg2 = new PipeSegment(pjs[1], M);
 					
-					Segments.Add(seg);
-					Segments.Add(seg2);
+					Segments.Add(mseg);
+					Segments.Add(mseg2);
 					return;
 				}
 				

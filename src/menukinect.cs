@@ -75,34 +75,41 @@ public class menukinect : MonoBehaviour {
 		l = new Vector3(l1.x,l1.y,0);
 		r = new Vector3(r1.x,r1.y,0);
 		
+		// The cursors are drawn at l and r, but menuscript draws the entries through its
+		// GUI.matrix, so the points are taken back through that matrix before the rects are tested.
+		float scale2 = Screen.height < 1000 ? Screen.height/1000f : 1f;
+		Matrix4x4 menu = Matrix4x4.TRS(new Vector3(0, scale2*200,0), Quaternion.identity, new Vector3(1, scale2, 1)).inverse;
+		Vector3 lm = menu.MultiplyPoint(l);
+		Vector3 rm = menu.MultiplyPoint(r);
+		
 		// Each entry has its own timer that grows while either cursor is over it and resets to 0
 		// once both leave.
-		if (start.Contains(l) || start.Contains(r)) {
+		if (start.Contains(lm) || start.Contains(rm)) {
 			start_timer+=Time.deltaTime;	
 		} else {
 			start_timer = 0;
 		}
-		if (mystream.Contains(l) || mystream.Contains(r)) {
+		if (mystream.Contains(lm) || mystream.Contains(rm)) {
 			mystream_timer+=Time.deltaTime;	
 		} else {
 			mystream_timer = 0;
 		}
-		if (codex.Contains(l) || codex.Contains(r)) {
+		if (codex.Contains(lm) || codex.Contains(rm)) {
 			codex_timer+=Time.deltaTime;	
 		} else {
 			codex_timer = 0;
 		}
-		if (info.Contains(l) || info.Contains(r)) {
+		if (info.Contains(lm) || info.Contains(rm)) {
 			info_timer+=Time.deltaTime;	
 		} else {
 			info_timer = 0;
 		}
-		if (credits.Contains(l) || credits.Contains(r)) {
+		if (credits.Contains(lm) || credits.Contains(rm)) {
 			credits_timer+=Time.deltaTime;	
 		} else {
 			credits_timer = 0;
 		}
-		if (exit.Contains(l) || exit.Contains(r)) {
+		if (exit.Contains(lm) || exit.Contains(rm)) {
 			exit_timer+=Time.deltaTime;	
 		} else {
 			exit_timer = 0;
