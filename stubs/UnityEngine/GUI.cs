@@ -85,8 +85,9 @@ namespace UnityEngine
 		internal static bool Draw(string kind, Rect r, string text, Texture image)
 		{
 			Rect s = ToScreen(r);
-			Host.Drawn.Add(new GuiItem { Kind = kind, Rect = s, Text = text, Image = image });
-			// The first control that the click falls in takes it.
+			Host.Drawn.Add(new GuiItem { Kind = kind, Rect = s, Text = text, Image = image, Color = color });
+			// The first button or toggle that the click falls in takes it.
+			if (kind != "Button" && !kind.StartsWith("Toggle")) return false;
 			if (click == null || !s.Contains(click.Value) || !clips.Peek().Contains(click.Value)) return false;
 			click = null;
 			return true;

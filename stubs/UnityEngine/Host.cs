@@ -402,13 +402,14 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>One thing a frame's GUI drew: its kind, its rect on the screen, its text or picture.</summary>
+	/// <summary>One thing a frame's GUI drew: its kind, its rect on the screen, its text or picture, GUI.color.</summary>
 	public struct GuiItem
 	{
 		public string Kind;
 		public Rect Rect;
 		public string Text;
 		public Texture Image;
+		public Color Color;
 		public override string ToString()
 		{
 			return Kind + " " + Rect + (Text != null ? " \"" + Text + "\"" : "") + (Image != null ? " [" + Image.name + "]" : "");
