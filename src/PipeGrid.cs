@@ -810,8 +810,7 @@ public class PipeGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// The sensor position goes straight into the grid conversion, not through the camera ray as in
-    /// KinectSetHighlight.
+    /// Takes a board point (x, z), not a screen point as KinectSetHighlight does.
     /// </summary>
     public void KinectRotateClockwise(Vector2 kinectPosition)
     {

@@ -150,8 +150,9 @@ public class PipeKinectLeft : MonoBehaviour
         Debug.DrawRay(shadow_ray.origin, shadow_ray.direction);
 
         RaycastHit hit;
-        // The highlight and rotation position come from the right hand's screen point, while this
-        // hand's ray picks the rotate button.
+        // The highlight comes from the right hand's screen point and the rotation from its board
+        // point (x, z), the same tile under the camera looking down, while this hand's ray picks
+        // the rotate button.
         Vector3 shadow_point = Camera.mainCamera.WorldToScreenPoint(other.transform.position);
 
         grid.KinectSetHighlight(shadow_point);
@@ -166,10 +167,8 @@ public class PipeKinectLeft : MonoBehaviour
                 if (selection != "ccw")
                 {
                     Vector2 pos;
-                    pos.x = shadow_point.x;
-                    // Takes the screen point's z (depth) as the second coordinate instead of its
-                    // y.
-                    pos.y = shadow_point.z;
+                    pos.x = other.transform.position.x;
+                    pos.y = other.transform.position.z;
 
                     grid.KinectRotateCounterclockwise(pos);
 
@@ -182,8 +181,8 @@ public class PipeKinectLeft : MonoBehaviour
                 if (selection != "cw")
                 {
                     Vector2 pos;
-                    pos.x = shadow_point.x;
-                    pos.y = shadow_point.z;
+                    pos.x = other.transform.position.x;
+                    pos.y = other.transform.position.z;
 
                     grid.KinectRotateClockwise(pos);
 
