@@ -150,10 +150,11 @@ public class PipeKinectLeft : MonoBehaviour
         Debug.DrawRay(shadow_ray.origin, shadow_ray.direction);
 
         RaycastHit hit;
-        // The highlight comes from the right hand's screen point and the rotation from its board
-        // point (x, z), the same tile under the camera looking down, while this hand's ray picks
-        // the rotate button.
+        // The highlight and rotation position come from the right hand's screen point, while this
+        // hand's ray picks the rotate button. The rotation takes the board point (x, z) that the
+        // highlight finds under that screen point.
         Vector3 shadow_point = Camera.mainCamera.WorldToScreenPoint(other.transform.position);
+        Vector3 board_point = Camera.mainCamera.ScreenPointToRay(shadow_point).origin;
 
         grid.KinectSetHighlight(shadow_point);
 
@@ -167,8 +168,8 @@ public class PipeKinectLeft : MonoBehaviour
                 if (selection != "ccw")
                 {
                     Vector2 pos;
-                    pos.x = other.transform.position.x;
-                    pos.y = other.transform.position.z;
+                    pos.x = board_point.x;
+                    pos.y = board_point.z;
 
                     grid.KinectRotateCounterclockwise(pos);
 
@@ -181,8 +182,8 @@ public class PipeKinectLeft : MonoBehaviour
                 if (selection != "cw")
                 {
                     Vector2 pos;
-                    pos.x = other.transform.position.x;
-                    pos.y = other.transform.position.z;
+                    pos.x = board_point.x;
+                    pos.y = board_point.z;
 
                     grid.KinectRotateClockwise(pos);
 
