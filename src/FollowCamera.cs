@@ -127,7 +127,7 @@ public class FollowCamera : MonoBehaviour
 			if ((transform.position - target.transform.position).sqrMagnitude > maxDist * maxDist)
 			{
 				transform.position = target.transform.position;
-				this.rigidbody.SweepTest ((transform.position - target.transform.position).normalized, out raycastHit);
+				this.rigidbody.SweepTest ((raycastHit.point - target.transform.position).normalized, out raycastHit);
 				transform.position = raycastHit.point;
 			}
 		}

@@ -200,7 +200,7 @@ namespace UnityEngine
 		}
 
 		// The nearest box that a box of the given half size, moving along the ray, meets; boxes that
-		// it starts inside are passed over.
+		// it starts inside are passed over, one that it starts touching and moves into is met at 0.
 		internal static bool Cast(Ray ray, Vector3 half, float maxDistance, int layerMask, Func<Collider, bool> accept, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
@@ -215,11 +215,11 @@ namespace UnityEngine
 				for (int i = 0; i < 3 && !miss; i++)
 				{
 					float o = ray.origin[i], d = ray.direction[i];
-					if (o <= min[i] || o >= max[i]) inside = false;
+					if (o <= min[i] + Touch || o >= max[i] - Touch) inside = false;
 					if (Math.Abs(d) < 1e-8f) { miss = o < min[i] || o > max[i]; continue; }
 					float t1 = (min[i] - o) / d, t2 = (max[i] - o) / d;
 					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-					if (t1 > near) { near = t1; axis = i; }
+					if (t1 > near || axis < 0 && t1 > -Touch / Math.Abs(d)) { near = Math.Max(t1, 0); axis = i; }
 					far = Math.Min(far, t2);
 					miss = near > far;
 				}
