@@ -145,9 +145,7 @@ public class erosion : MonoBehaviour
             }
             count++;
         }
-        // When the match is found on the 50th try, count also reaches 50, so that success is
-        // reported as failure.
-        if (count >= 50)
+        if (!success)
         {
             return false;
         }
