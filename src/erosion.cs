@@ -266,7 +266,7 @@ public class erosion : MonoBehaviour
                 held.GetComponent<lumberjack>().DropLumberjack();
                 lj_cd = true;
             }
-            else if (kinectSelection == "lumber_release" && !gui.lumber_release_up.Contains(new Vector2(screenPoint.x, Screen.height - screenPoint.y)))
+            else if (kinectSelection == "lumber_release" && !gui.lumber_release_down.Contains(new Vector2(screenPoint.x, Screen.height - screenPoint.y)))
             {
                 kinectSelection = "none";
                 hLeft.GetComponent<MeshRenderer>().material.color = Color.black;
