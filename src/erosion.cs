@@ -145,9 +145,7 @@ public class erosion : MonoBehaviour
             }
             count++;
         }
-        // When the match is found on the 50th try, count also reaches 50, so that success is
-        // reported as failure.
-        if (count >= 50)
+        if (!success)
         {
             return false;
         }
@@ -268,7 +266,7 @@ public class erosion : MonoBehaviour
                 held.GetComponent<lumberjack>().DropLumberjack();
                 lj_cd = true;
             }
-            else if (kinectSelection == "lumber_release" && !gui.lumber_release_up.Contains(new Vector2(screenPoint.x, Screen.height - screenPoint.y)))
+            else if (kinectSelection == "lumber_release" && !gui.lumber_release_down.Contains(new Vector2(screenPoint.x, Screen.height - screenPoint.y)))
             {
                 kinectSelection = "none";
                 hLeft.GetComponent<MeshRenderer>().material.color = Color.black;
