@@ -810,7 +810,8 @@ public class PipeGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes a board point (x, z), not a screen point as KinectSetHighlight does.
+    /// The sensor position goes straight into the grid conversion, not through the camera ray as in
+    /// KinectSetHighlight.
     /// </summary>
     public void KinectRotateClockwise(Vector2 kinectPosition)
     {
