@@ -13,12 +13,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool playOnAwake = true;
-		public bool loop;
 		[System.NonSerialized] float startedAt = -1;
 
 		public bool isPlaying
 		{
-			get { return startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length); }
+			get { return startedAt >= 0 && clip != null && Time.time - startedAt < clip.length; }
 		}
 		public void Play() { startedAt = Time.time; }
 		public void Stop() { startedAt = -1; }

@@ -72,7 +72,6 @@ namespace UnityEngine
 		public static float time { get { return Host.inFixedStep ? Host.fixedTime : Host.time; } }
 		// Inside FixedUpdate, deltaTime is the fixed step, as in Unity.
 		public static float deltaTime { get { return Host.inFixedStep ? Host.FixedDeltaTime : Host.deltaTime; } }
-		public static float fixedDeltaTime { get { return Host.FixedDeltaTime; } }
 		public static int frameCount { get { return Host.frameCount; } }
 	}
 

@@ -62,19 +62,13 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 		public Collider collider;
-		public Rigidbody rigidbody;
-		public Transform transform { get { return gameObject.transform; } }
-		public Vector3 relativeVelocity;
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.rigidbody : null; } }
 	}
 
 	public static class Physics
@@ -180,17 +174,16 @@ namespace UnityEngine
 				else
 				{
 					string m = first ? "OnCollisionEnter" : "OnCollisionStay";
-					Send(a, m, Hit(b, a));
-					Send(b, m, Hit(a, b));
+					Send(a, m, Hit(b));
+					Send(b, m, Hit(a));
 				}
 			}
 			touching = now;
 		}
 
-		static Collision Hit(Collider other, Collider self)
+		static Collision Hit(Collider other)
 		{
-			Vector3 v = (other.rigidbody != null ? other.rigidbody.velocity : Vector3.zero) - (self.rigidbody != null ? self.rigidbody.velocity : Vector3.zero);
-			return new Collision { gameObject = other.gameObject, collider = other, rigidbody = other.rigidbody, relativeVelocity = v };
+			return new Collision { gameObject = other.gameObject, collider = other };
 		}
 
 		static void Send(Collider to, string message, object arg)
@@ -225,9 +218,7 @@ namespace UnityEngine
 				}
 				if (miss || inside || axis < 0 || near > best) continue;
 				best = near;
-				Vector3 n = Vector3.zero;
-				n[axis] = ray.direction[axis] > 0 ? -1 : 1;
-				hit = new RaycastHit { point = ray.GetPoint(near), normal = n, distance = near, collider = c };
+				hit = new RaycastHit { point = ray.GetPoint(near), distance = near, collider = c };
 			}
 			return hit.collider != null;
 		}
