@@ -195,7 +195,7 @@ namespace UnityEngine
 		}
 
 		// Calls the message if the behaviour has it; an exception is logged, as Unity does, and the
-		// frame goes on. Returns what a coroutine message (an IEnumerator Start) gives back.
+		// frame goes on. A message that is a coroutine (an IEnumerator Start) runs as one.
 		internal static void Send(MonoBehaviour b, string name, object arg = null)
 		{
 			MethodInfo m = Find(b.GetType(), name);
