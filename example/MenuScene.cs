@@ -11,26 +11,14 @@ public static class MenuScene
 {
 	public static void Build(bool sensor)
 	{
-		GameObject kinect = Host.Prefab(() =>
-		{
-			GameObject k = new GameObject("Kinect_Prefab");
-			if (sensor) k.AddComponent<KinectSensor>();
-			return k;
-		});
-		new GameObject("prefabloader", typeof(prefabloader)).GetComponent<prefabloader>().kinectprefab = kinect;
+		GameObject[] left, right;
+		// The sensor looks back at the player, so its depth axis is turned round: hands held out
+		// toward it lie further along +z than the shoulders.
+		PointTest(sensor, out left, out right).transform.localScale = new Vector3(1, 1, -1);
 
 		GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0, 1, -10);
-
-		// The sensor looks back at the player, so its depth axis is turned round: hands held out
-		// toward it lie further along +z than the shoulders.
-		GameObject point = new GameObject("point test", typeof(KinectPointController));
-		point.transform.localScale = new Vector3(1, 1, -1);
-		KinectPointController kpc = point.GetComponent<KinectPointController>();
-		GameObject[] left = Arm("Left", -1), right = Arm("Right", 1);
-		kpc.ShoulderLeft = left[0]; kpc.ElbowLeft = left[1]; kpc.HandLeft = left[2];
-		kpc.ShoulderRight = right[0]; kpc.ElbowRight = right[1]; kpc.HandRight = right[2];
 
 		GameObject menu = new GameObject("menu", typeof(menuscript), typeof(menukinect));
 		menuscript ms = menu.GetComponent<menuscript>();
@@ -49,6 +37,29 @@ public static class MenuScene
 		mk.cam = cam;
 		mk.hand_icon_left = new Texture2D(64, 64);
 		mk.hand_icon_right = new Texture2D(64, 64);
+	}
+
+	/// <summary>
+	/// The Kinect objects that every scene played by hand holds: prefabloader with the Kinect
+	/// prefab (holding the sensor stand-in only when one is asked for) and the "point test"
+	/// KinectPointController with each arm's shoulder, elbow and hand objects.
+	/// </summary>
+	public static KinectPointController PointTest(bool sensor, out GameObject[] left, out GameObject[] right)
+	{
+		GameObject kinect = Host.Prefab(() =>
+		{
+			GameObject k = new GameObject("Kinect_Prefab");
+			if (sensor) k.AddComponent<KinectSensor>();
+			return k;
+		});
+		new GameObject("prefabloader", typeof(prefabloader)).GetComponent<prefabloader>().kinectprefab = kinect;
+
+		KinectPointController kpc = new GameObject("point test", typeof(KinectPointController)).GetComponent<KinectPointController>();
+		left = Arm("Left", -1);
+		right = Arm("Right", 1);
+		kpc.ShoulderLeft = left[0]; kpc.ElbowLeft = left[1]; kpc.HandLeft = left[2];
+		kpc.ShoulderRight = right[0]; kpc.ElbowRight = right[1]; kpc.HandRight = right[2];
+		return kpc;
 	}
 
 	// Shoulder, elbow and hand, hanging at rest by the body.

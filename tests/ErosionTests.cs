@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Kinect;
 using UnityEngine;
 using Xunit;
 
@@ -31,12 +30,8 @@ public class ErosionTests
 			e.lbound = At(new GameObject("lbound"), new Vector3(-5, 0, 0)).transform;
 			e.rbound = At(new GameObject("rbound"), new Vector3(5, 0, 0)).transform;
 			if (!hands) return;
-			GameObject k = Host.Prefab(() => new GameObject("Kinect_Prefab", typeof(KinectSensor)));
-			new GameObject("prefabloader", typeof(prefabloader)).GetComponent<prefabloader>().kinectprefab = k;
-			KinectPointController kpc = new GameObject("point test", typeof(KinectPointController)).GetComponent<KinectPointController>();
-			GameObject[] l = Arm(-1), r = Arm(1);
-			kpc.ShoulderLeft = l[0]; kpc.ElbowLeft = l[1]; kpc.HandLeft = l[2];
-			kpc.ShoulderRight = r[0]; kpc.ElbowRight = r[1]; kpc.HandRight = r[2];
+			GameObject[] l, r;
+			KinectPointController kpc = MenuScene.PointTest(true, out l, out r);
 			lumberjackKinectLeft cl = Cursor<lumberjackKinectLeft>(-5);
 			lumberjackKinectRight cr = Cursor<lumberjackKinectRight>(5);
 			cl.arm = l; cl.kpc = kpc; cl.other = cr; cl.icon = new Texture2D(32, 32);
@@ -66,10 +61,6 @@ public class ErosionTests
 
 	static T Cursor<T>(float x) where T : Component { return At(new GameObject("cursor", typeof(MeshRenderer)), new Vector3(x, 1, 0)).AddComponent<T>(); }
 
-	static GameObject[] Arm(float side)
-	{
-		return new[] { 0.5f, 0.2f, -0.1f }.Select(y => At(new GameObject("joint"), new Vector3(0.2f * side, y, 2))).ToArray();
-	}
 
 	static void Near(Vector3 a, Vector3 b) { Assert.InRange(Vector3.Distance(a, b), 0, 0.5f); }
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using Kinect;
 using UnityEngine;
 using Xunit;
 
@@ -28,26 +27,13 @@ public class HouseTests
 			Play.Set(hb, f + "_objs", new[] { a, b });
 		}
 		if (!hands) return;
-		GameObject kinect = Host.Prefab(() =>
-		{
-			GameObject k = new GameObject("Kinect_Prefab");
-			k.AddComponent<KinectSensor>();
-			return k;
-		});
-		new GameObject("prefabloader", typeof(prefabloader)).GetComponent<prefabloader>().kinectprefab = kinect;
-		KinectPointController kpc = new GameObject("point test", typeof(KinectPointController)).GetComponent<KinectPointController>();
-		house_kinect left = Cursor("left hand", Arm(kpc, "Left"), cam, hb, -1);
-		house_kinect right = Cursor("right hand", Arm(kpc, "Right"), cam, hb, 1);
+		GameObject[] l, r;
+		MenuScene.PointTest(true, out l, out r);
+		house_kinect left = Cursor("left hand", l, cam, hb, -1);
+		house_kinect right = Cursor("right hand", r, cam, hb, 1);
 		left.other = right.gameObject;
 		right.other = left.gameObject;
 		hb.hk = left;
-	}
-
-	static GameObject[] Arm(KinectPointController kpc, string side)
-	{
-		GameObject[] arm = { new GameObject("Shoulder" + side), new GameObject("Elbow" + side), new GameObject("Hand" + side) };
-		foreach (GameObject j in arm) Play.Set(kpc, j.name, j);
-		return arm;
 	}
 
 	static house_kinect Cursor(string name, GameObject[] arm, GameObject cam, house_builder hb, float x)

@@ -1,5 +1,4 @@
 using System.Linq;
-using Kinect;
 using UnityEngine;
 using Xunit;
 
@@ -27,13 +26,7 @@ public class PipeTests
 		GameObject[] l = null, r = null;
 		if (sensor)
 		{
-			GameObject k = Host.Prefab(() => { GameObject g = new GameObject("Kinect_Prefab"); g.AddComponent<KinectSensor>(); return g; });
-			new GameObject("prefabloader", typeof(prefabloader)).GetComponent<prefabloader>().kinectprefab = k;
-			kpc = new GameObject("point test").AddComponent<KinectPointController>();
-			l = new[] { new GameObject("ShoulderLeft"), new GameObject("ElbowLeft"), new GameObject("HandLeft") };
-			r = new[] { new GameObject("ShoulderRight"), new GameObject("ElbowRight"), new GameObject("HandRight") };
-			kpc.ShoulderLeft = l[0]; kpc.ElbowLeft = l[1]; kpc.HandLeft = l[2];
-			kpc.ShoulderRight = r[0]; kpc.ElbowRight = r[1]; kpc.HandRight = r[2];
+			kpc = MenuScene.PointTest(true, out l, out r);
 		}
 		GameObject cam = new GameObject("Main Camera", typeof(Camera));
 		cam.tag = "MainCamera";
