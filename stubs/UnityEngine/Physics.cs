@@ -111,6 +111,7 @@ namespace UnityEngine
 
 		internal static void Simulate(float dt)
 		{
+			Collider[] all = Colliders();
 			foreach (Rigidbody body in Host.Find(typeof(Rigidbody)).Cast<Rigidbody>().ToArray())
 			{
 				if (body.isKinematic) { body.force = Vector3.zero; continue; }
@@ -118,16 +119,15 @@ namespace UnityEngine
 				body.velocity *= Mathf.Clamp01(1f - body.drag * dt);
 				body.force = Vector3.zero;
 				body.transform.position += body.velocity * dt;
-				PushOut(body);
+				PushOut(body, all);
 			}
 			SendContacts();
 		}
 
 		// A solid body inside a solid box goes back out the shortest way, and its velocity into the
 		// box stops.
-		static void PushOut(Rigidbody body)
+		static void PushOut(Rigidbody body, Collider[] all)
 		{
-			Collider[] all = Colliders();
 			foreach (Collider own in all.Where(c => c.rigidbody == body && !c.isTrigger))
 				foreach (Collider other in all)
 				{
