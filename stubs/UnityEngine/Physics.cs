@@ -121,7 +121,7 @@ namespace UnityEngine
 				body.transform.position += body.velocity * dt;
 				PushOut(body, all);
 			}
-			SendContacts();
+			SendContacts(all);
 		}
 
 		// A solid body inside a solid box goes back out the shortest way, and its velocity into the
@@ -148,9 +148,8 @@ namespace UnityEngine
 				}
 		}
 
-		static void SendContacts()
+		static void SendContacts(Collider[] all)
 		{
-			Collider[] all = Colliders();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
