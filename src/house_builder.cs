@@ -144,12 +144,12 @@ public class house_builder : MonoBehaviour
 	{
 		if(choice_index < choices.Count){
 			if(hk && hk.left_timer>0f){
-				// The mask shrinks from the top as the timer runs. At 0 it covers the whole
+				// The mask shrinks from the top as the timer falls. At 3 it covers the whole
 				// 350-pixel button; at 1.5 it is 175 tall, over the lower half.
-				GUI.DrawTexture(new Rect(50,Screen.height/2-175+(hk.left_timer/3f*350f),350,350*((3f-hk.left_timer)/3f)), mask);
+				GUI.DrawTexture(new Rect(50,Screen.height/2-175+((3f-hk.left_timer)/3f*350f),350,350*( hk.left_timer/3f)), mask);
 			}
 			if(hk && hk.right_timer>0f){
-				GUI.DrawTexture(new Rect(Screen.width-400,Screen.height/2-175+(hk.right_timer/3f*350f),350,350 * ((3f-hk.right_timer)/3f)), mask);
+				GUI.DrawTexture(new Rect(Screen.width-400,Screen.height/2-175+((3f-hk.right_timer)/3f*350f),350,350 * (hk.right_timer/3f)), mask);
 			}
 
 			// Same flag as SelectOption: 0 puts A on the left, otherwise A is on the right.

@@ -168,11 +168,11 @@ public class menukinect : MonoBehaviour {
 			}  else {
 			// The per-frame hand change becomes a cursor translation; last_left is updated
 			// afterward so each step counts once.
-			ltrans = new Vector3((last_left.x-left_hand.transform.position.x)*-xmultiplier,(last_left.y-left_hand.transform.position.y)*ymultiplier, 0);
+			ltrans = new Vector3((last_left.x-left_hand.transform.position.x)*-xmultiplier,(last_left.y-left_hand.transform.position.y)*-ymultiplier, 0);
 			lbig.transform.Translate(ltrans);
 			last_left = left_hand.transform.position;
 			
-			rtrans = new Vector3((last_right.x-right_hand.transform.position.x)*-xmultiplier,(last_right.y-right_hand.transform.position.y)*ymultiplier, 0);
+			rtrans = new Vector3((last_right.x-right_hand.transform.position.x)*-xmultiplier,(last_right.y-right_hand.transform.position.y)*-ymultiplier, 0);
 			rbig.transform.Translate(rtrans);
 			last_right = right_hand.transform.position;
 

@@ -111,9 +111,9 @@ public class HouseTests
 		Host.Run(1f);
 		GuiItem left = Host.Drawn.Single(d => d.Kind == "Button" && d.Rect.x == 50);
 		Assert.True(left.Rect.Contains(Host.Drawn.Single(d => d.Image == hb.hk.hand_icon).Rect.center));
-		// A third of the 3 s gone: the mask over the picture has shrunk to two thirds, from the top.
+		// A third of the 3 s gone: the mask has grown a third of the picture up from its bottom.
 		Rect mask = Host.Drawn.Single(d => d.Image == hb.mask).Rect;
-		Assert.InRange(mask.height, 220, 245);
+		Assert.InRange(mask.height, 105, 130);
 		Assert.Equal(left.Rect.yMax, mask.yMax, 1);
 
 		GameObject picked = Pair<GameObject>(hb, 0, "_objs")[left.Image == Pair<Texture2D>(hb, 0, "")[0] ? 0 : 1];

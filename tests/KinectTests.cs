@@ -17,10 +17,17 @@ public class KinectTests
 		Vector2 target = Play.Drawn("Start").center;
 		GameObject rbig = GameObject.Find("rbig");
 		Vector3 world = Camera.main.ViewportToWorldPoint(new Vector3(target.x / Screen.width, target.y / Screen.height, 10));
-		Play.Hands(Play.HeldOut(-1), Play.HeldOut(1) + (world - rbig.transform.position) / 75);
+		// rbig's screen point is drawn with y down: a hand moved up moves rbig down and its cursor up.
+		Vector3 reach = (world - rbig.transform.position) / 75;
+		reach.y = -reach.y;
+		Host.Step();
+		float before = Host.Drawn.Last(d => d.Kind == "Label" && d.Image != null).Rect.center.y;
+		Play.Hands(Play.HeldOut(-1), Play.HeldOut(1) + reach);
 		Host.Run(0.76f);
 		GuiItem icon = Host.Drawn.Last(d => d.Kind == "Label" && d.Image != null);
 		Assert.True(icon.Rect.Contains(target));
+		// The hand went up, and so did its cursor on the screen.
+		Assert.True(reach.y > 0 && icon.Rect.center.y < before);
 		GuiItem bar = Host.Drawn.Single(d => d.Image == ((menuscript)Object.FindObjectOfType(typeof(menuscript))).box);
 		Assert.InRange(bar.Rect.height, 30, 45);
 		Assert.Equal("Menu", Application.loadedLevelName);
