@@ -166,12 +166,17 @@ public class erosion : MonoBehaviour
         {
             GameObject t = (GameObject)Instantiate(tree_prefab, hit.point, Quaternion.identity);
             // With the mouse the new tree sticks to the cursor until the next click; with hand
-            // tracking it stays where it spawned.
+            // tracking it stays where it spawned and joins the trees now (its Start, which runs
+            // later, counts it).
             if (!kinect)
             {
                 t.GetComponent<mytree>().clicked = true;
                 mouseStatus = 2;
                 held = t;
+            }
+            else
+            {
+                AddTree(t);
             }
         }
     }

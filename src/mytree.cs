@@ -12,10 +12,9 @@ public class mytree : MonoBehaviour
     void Start()
     {
         emaster = Camera.main.GetComponent<erosion>();
-        if (ImportanceCheck())
+        // A tree carried by the mouse is counted where it is dropped, by DropTree and AddTree.
+        if (!clicked && ImportanceCheck())
         {
-            // Counts the tree in Start, and AddTree counts it again when it is dropped inside the
-            // bounds, so one tree can be counted twice.
             emaster.important_tree_count++;
         }
     }
@@ -50,8 +49,6 @@ public class mytree : MonoBehaviour
         clicked = false;
         emaster.mouseStatus = 0;
         emaster.held = null;
-        // important is only ever set to true, so a tree once inside the bounds stays counted after
-        // it is moved out.
         ImportanceCheck();
         emaster.AddTree(gameObject);
         

@@ -118,19 +118,29 @@ public class ErosionTests
 	}
 
 	[Fact]
-	public void PlantedTreeDroppedInTheStripCountsAndTheTenthWins()
+	public void PlantedTreeCountsOnlyWhereItIsDroppedAndTheTenthWins()
 	{
-		Scene(40, Enumerable.Range(-4, 9).Select(x => new Vector3(x, 0, -12)).ToArray());
-		Host.Run(6.1f);
-		Rect button = Host.Drawn.Single(d => d.Kind == "Button").Rect;
-		Host.Click(button.center.x, button.center.y);
-		Host.Step();
-		Mouse(new Vector3(2, 4, 5), false, 3);
-		GameObject planted = GameObject.Find("tree(Clone)");
-		Near(planted.transform.position, new Vector3(2, 0, 5));
-		Assert.Equal(9, E.important_tree_count);
+		// Spawners at x = 0 find no tree on their side, so no lumberjack walks.
+		Scene(0, Enumerable.Range(-4, 9).Select(x => new Vector3(x, 0, -12)).ToArray());
+		// The strip reaches under the tree button, where planted trees spawn.
+		E.lbound.position = new Vector3(-100, 0, 0);
+		System.Func<Vector3, GameObject> plant = at =>
+		{
+			Host.Run(6.1f);
+			Rect button = Host.Drawn.Single(d => d.Kind == "Button").Rect;
+			Host.Click(button.center.x, button.center.y);
+			Host.Step();
+			Mouse(at, false, 3);
+			GameObject t = GameObject.FindObjectsOfType(typeof(mytree)).Cast<mytree>().Single(m => m.clicked).gameObject;
+			Near(t.transform.position, new Vector3(at.x, 0, at.z));
+			Assert.Equal(9, E.important_tree_count);
+			Mouse(at, true);
+			return t;
+		};
 
-		Mouse(new Vector3(2, 4, 5), true);
+		Assert.Contains(plant(new Vector3(8, 4, 5)), E.trees);
+		Assert.Equal(9, E.important_tree_count);
+		GameObject planted = plant(new Vector3(2, 4, 5));
 		Assert.Equal(10, E.important_tree_count);
 		Assert.Contains(planted, E.trees);
 		Assert.Contains("You Win", RunToNextLevel());
@@ -194,8 +204,14 @@ public class ErosionTests
 		right = Hand(cr, 1, r0, Jack.transform.position + new Vector3(0, 0.5f, 0) + Jack.transform.forward * 0.2f);
 		Hands(Hand(cl, -1, l0, Gui(500, 400)), right);
 		Assert.Equal(1, E.mouseStatus);
+		// Dropped more than 25 from the scene's tree, it goes for the tree planted by hand and cuts it.
+		right = Hand(cr, 1, r0, new Vector3(2, 1, 15));
 		Hands(Hand(cl, -1, l0, Gui(115, Screen.height - 165)), right);
+		Assert.Contains(planted, E.trees);
 		Hands(Hand(cl, -1, l0, Gui(115, Screen.height - 65)), right);
 		Assert.Equal(0, E.mouseStatus);
+		Host.Run(2f);
+		Assert.True(planted == null);
+		Assert.Equal(1, E.important_tree_count);
 	}
 }
