@@ -44,6 +44,8 @@ public class CameraFade : MonoBehaviour {
 	}
 
 	void OnGUI () {
+		// Lower depth is drawn on top, and the other scripts keep depth 0.
+		GUI.depth = -1000;
 		if (current.a > 0) {
 			GUI.color = current;
 			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), overlay);

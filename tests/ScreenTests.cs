@@ -11,7 +11,8 @@ public class ScreenTests
 		return cam;
 	}
 
-	static GuiItem Overlay() { return Host.Drawn.Last(d => d.Kind == "Texture"); }
+	// What lies on top of the last frame's GUI.
+	static GuiItem Overlay() { return Host.Drawn.Last(); }
 
 	[Fact]
 	public void KeysFollowTheLevelOrder()
@@ -50,8 +51,10 @@ public class ScreenTests
 		Texture2D title = new Texture2D(8, 8), instructions = new Texture2D(8, 8);
 		Play.Start("cows_intro", () =>
 		{
-			minigame_intro intro = MainCamera().AddComponent<minigame_intro>();
-			intro.gameObject.AddComponent<CameraFade>();
+			// CameraFade is listed first, so its OnGUI runs before the title is drawn.
+			GameObject cam = MainCamera();
+			cam.AddComponent<CameraFade>();
+			minigame_intro intro = cam.AddComponent<minigame_intro>();
 			intro.title = title;
 			intro.instructions = instructions;
 		});
@@ -62,6 +65,7 @@ public class ScreenTests
 		Assert.Contains(Host.Drawn, d => d.Image == instructions);
 		Assert.DoesNotContain(Host.Drawn, d => d.Image == title);
 		Host.Run(12.5f);
+		Assert.Contains(Host.Drawn, d => d.Image == instructions);
 		Assert.Equal(Color.black, Overlay().Color);
 		Assert.Equal("cows_intro", Application.loadedLevelName);
 		Host.Run(0.2f);

@@ -1,7 +1,7 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, Font), written from
 // the scripts' calls and Unity's documented behaviour; not Unity's code. Nothing is rendered: each
 // control is recorded in Host.Drawn with its rect on the screen (after GUI.matrix and scroll
-// views), and a button is true when the frame's click falls inside that rect.
+// views) and its GUI.depth, and a button is true when the frame's click falls inside that rect.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +40,8 @@ namespace UnityEngine
 		public static GUISkin skin;
 		public static Matrix4x4 matrix;
 		public static Color color, backgroundColor;
+		/// <summary>The current behaviour's sorting depth: lower depth is drawn on top.</summary>
+		public static int depth;
 		static Vector2? click;
 		static readonly Stack<Rect> clips = new Stack<Rect>();
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
@@ -63,6 +65,7 @@ namespace UnityEngine
 		internal static void BeginCall()
 		{
 			matrix = Matrix4x4.identity;
+			depth = 0;
 			color = backgroundColor = Color.white;
 			clips.Clear();
 			offsets.Clear();
@@ -85,7 +88,7 @@ namespace UnityEngine
 		internal static bool Draw(string kind, Rect r, string text, Texture image)
 		{
 			Rect s = ToScreen(r);
-			Host.Drawn.Add(new GuiItem { Kind = kind, Rect = s, Text = text, Image = image, Color = color });
+			Host.Drawn.Add(new GuiItem { Kind = kind, Rect = s, Text = text, Image = image, Color = color, Depth = depth });
 			// The first button or toggle that the click falls in takes it.
 			if (kind != "Button" && !kind.StartsWith("Toggle")) return false;
 			if (click == null || !s.Contains(click.Value) || !clips.Peek().Contains(click.Value)) return false;

@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static readonly List<string> Loads = new List<string>();
 		/// <summary>Everything logged, in order.</summary>
 		public static readonly List<string> Log = new List<string>();
-		/// <summary>What the last frame's OnGUI pass drew, in order.</summary>
+		/// <summary>What the last frame's OnGUI pass drew, in the order it lies on the screen (the last on top).</summary>
 		public static readonly List<GuiItem> Drawn = new List<GuiItem>();
 		public static bool Quit { get; internal set; }
 
@@ -107,6 +107,10 @@ namespace UnityEngine
 				GUI.BeginCall();
 				Messages.Send(b, "OnGUI");
 			}
+			// On the screen, higher depth lies under lower; equal depths keep their call order.
+			List<GuiItem> onScreen = Drawn.OrderByDescending(d => d.Depth).ToList();
+			Drawn.Clear();
+			Drawn.AddRange(onScreen);
 			GUI.EndFrame();
 			Input.EndFrame();
 			EndFrame();
@@ -410,6 +414,7 @@ namespace UnityEngine
 		public string Text;
 		public Texture Image;
 		public Color Color;
+		internal int Depth;
 		public override string ToString()
 		{
 			return Kind + " " + Rect + (Text != null ? " \"" + Text + "\"" : "") + (Image != null ? " [" + Image.name + "]" : "");
