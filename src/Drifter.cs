@@ -26,6 +26,7 @@ public class Drifter : MonoBehaviour
 	public float BaseSpeed = 4;
 
 	private Area[] areas;
+	private Area lastArea;
 
 	// Use this for initialization
 	void Start()
@@ -70,6 +71,10 @@ public class Drifter : MonoBehaviour
 			recentMovement += (diff - oldDiff) / ((float)recentMovementCount);
 
 			Area area = FindContainingArea ();
+			if (area)
+			{
+				lastArea = area;
+			}
 			
 			if (area && !area.plane.GetSide (transform.position))
 			{
@@ -158,8 +163,8 @@ public class Drifter : MonoBehaviour
 
 	private IEnumerator Respawn ()
 	{
-		// Throws if the droplet is over no area.
-		transform.position = this.FindContainingArea ().center + new Vector3 (0f, 5f, 0f);
+		// Over no area, the droplet goes back to the area it was last over.
+		transform.position = (this.FindContainingArea () ?? lastArea).center + new Vector3 (0f, 5f, 0f);
 		yield break;
 	}
 

@@ -26,9 +26,10 @@ public class LevelLoader : MonoBehaviour {
 
 	public static void LevelLoadNext(string curLevel) {
 		Debug.Log ("new load");
-		// A name not in the list gives -1, so the first level loads.
+		// A name not in the list gives -1, so the first level loads; after the last one the menu
+		// loads.
 		int levelIndex = levels.IndexOf (curLevel);
-		Application.LoadLevel (levels[(levelIndex + 1)]);
+		Application.LoadLevel (levelIndex + 1 < levels.Count ? levels[(levelIndex + 1)] : "Menu");
 	}
 
 }

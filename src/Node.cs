@@ -5,6 +5,7 @@ using System.Collections.Generic;
 /// Point in the river graph. Siblings form rows across the flow, and children link each row to the
 /// next row downstream.
 /// </summary>
+[ExecuteInEditMode]
 public class Node : MonoBehaviour
 {
 

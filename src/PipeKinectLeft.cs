@@ -92,9 +92,8 @@ public class PipeKinectLeft : MonoBehaviour
                 ready = false;
             }
 
-            // Starting waits on the other hand being ready, and this hand is not rechecked in the
-            // same frame.
-            if (other.ready)
+            // Starting waits on both hands being ready.
+            if (ready && other.ready)
             {
                 started = true;
                 other.started = true;

@@ -97,8 +97,8 @@ public class PipeTilePickup : PipeTile {
 	}
 
 	public void RotateRandom() {
-		// The bound is drawn again on each pass, so counts are not uniform over 0 to 5 turns.
-		for (int i = 0; i < UnityEngine.Random.Range(0, 6); i++) {
+		int turns = UnityEngine.Random.Range(0, 6);
+		for (int i = 0; i < turns; i++) {
 			RotateRight();
 		}
 	}

@@ -159,10 +159,10 @@ public class erosion : MonoBehaviour
     public void SpawnTree(Vector3 screenpoint)
     {
         Ray ray = Camera.main.ScreenPointToRay(screenpoint);
-        // Used as a ray length of 1024 units, not as a layer mask.
+        // A layer mask: the ray hits layer 10, the ground, only.
         int distance = 1 << 10;
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, distance))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, distance))
         {
             GameObject t = (GameObject)Instantiate(tree_prefab, hit.point, Quaternion.identity);
             // With the mouse the new tree sticks to the cursor until the next click; with hand

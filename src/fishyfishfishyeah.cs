@@ -16,12 +16,13 @@ public class fishyfishfishyeah : MonoBehaviour {
 		if (offset < -500f)
 		{
 			transform.position = start_pos;
+			offset = 0f;
 		}
 		else
 		{
 			// Moves 10 units per second along its own negative z axis.
 			transform.Translate(0,0,-Time.deltaTime*10);
-			offset += Time.deltaTime * 5f;
+			offset -= Time.deltaTime * 5f;
 		}
 	}
 }

@@ -132,9 +132,9 @@ public class house_kinect : MonoBehaviour {
 			
 			house_kinect player2 = other.GetComponent<house_kinect>();
 			
-			// Start waits for the other player's ready flag, and the first history sample is taken
-			// here so that history is never empty afterwards.
-			if (player2.ready || player2.started) {
+			// Start waits for this player's and the other player's ready flag, and the first
+			// history sample is taken here so that history is never empty afterwards.
+			if (ready && (player2.ready || player2.started)) {
 				started = true;
 				Debug.Log("started");
 				history.Add(new state(hand.transform.position));

@@ -33,7 +33,7 @@ public class lumberjack : MonoBehaviour
             int distance = 1 << 10;
             RaycastHit hit;
 
-            if (Physics.Raycast(ray, out hit, distance))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, distance))
             {
                 // Keeps its own height and only takes x and z from the hit, so it slides along the
                 // ground.

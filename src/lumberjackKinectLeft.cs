@@ -53,9 +53,9 @@ public class lumberjackKinectLeft : MonoBehaviour {
             } else {
                 ready = false;
             }		
-            // Both cursors start from here once the right hand is ready, and the right one
+            // Both cursors start from here once both hands are ready, and the right one
             // computes its own multipliers.
-            if (other.ready) {
+            if (ready && other.ready) {
                 Camera.main.GetComponent<erosion>().kinect = true;
                 started = true;
                 other.started = true;

@@ -62,7 +62,7 @@ public class menukinect : MonoBehaviour {
 			}
 		} else {
 			// l and r are screen points with y up, but GUI.Label uses y down.
-			GUI.Label(new Rect(l.x-hand_icon_left.width/2f,l.y-hand_icon_right.height/2f, hand_icon_left.width, hand_icon_left.height),hand_icon_left);
+			GUI.Label(new Rect(l.x-hand_icon_left.width/2f,l.y-hand_icon_left.height/2f, hand_icon_left.width, hand_icon_left.height),hand_icon_left);
 			GUI.Label(new Rect(r.x-hand_icon_right.width/2f,r.y-hand_icon_right.height/2f, hand_icon_right.width, hand_icon_right.height),hand_icon_right);
 		}
 	}

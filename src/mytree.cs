@@ -37,7 +37,7 @@ public class mytree : MonoBehaviour
             int distance = 1 << 10;
             RaycastHit hit;
 
-            if (Physics.Raycast(ray, out hit, distance))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, distance))
             {
                 transform.position = new Vector3(hit.point.x, transform.position.y, hit.point.z);
             }
@@ -56,6 +56,7 @@ public class mytree : MonoBehaviour
 
     public bool ImportanceCheck()
     {
+        important = false;
         if (transform.position.x > emaster.lbound.position.x)
         {
             if (transform.position.x < emaster.rbound.position.x)

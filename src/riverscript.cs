@@ -26,13 +26,13 @@ public class riverscript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Pollution must exceed 20, so three river hits (30) end the round, not two (20).
-		if (pollution > 20) {
+		if (pollution > 20 && !game_over) {
 	        Debug.Log("Game Over");
             game_over = true;
             StartCoroutine(QuittinTime());
         }
         // Exactly ten placed fences stops every spawner tagged spawn before the reload.
-        if (fences == 10) {
+        if (fences == 10 && !game_over) {
             Debug.Log("Game Over");
             game_over = true;
             GameObject[] spawnpoints = GameObject.FindGameObjectsWithTag("spawn");

@@ -137,6 +137,7 @@ public class CowTests
 		Assert.Equal("cows", Application.loadedLevelName);
 		Host.Run(0.3f);
 		Assert.Equal("4-5", Application.loadedLevelName);
+		Assert.Single(Host.Log, l => l == "Game Over");
 	}
 
 	[Fact]
@@ -210,5 +211,6 @@ public class CowTests
 		Assert.Contains(Host.Drawn, d => d.Text == "You let your river get polluted with 0 pollutants!");
 		Host.Run(3.1f);
 		Assert.Equal("4-5", Application.loadedLevelName);
+		Assert.Single(Host.Log, l => l == "Game Over");
 	}
 }

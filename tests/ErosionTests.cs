@@ -18,7 +18,9 @@ public class ErosionTests
 			cam.tag = "MainCamera";
 			cam.transform.position = new Vector3(0, 30, 0);
 			cam.transform.rotation = Quaternion.Euler(90, 0, 0);
-			Box("ground", new Vector3(200, 1, 200)).transform.position = new Vector3(0, -0.5f, 0);
+			GameObject ground = Box("ground", new Vector3(200, 1, 200));
+			ground.transform.position = new Vector3(0, -0.5f, 0);
+			ground.layer = 10;
 			erosion e = cam.GetComponent<erosion>();
 			gui g = cam.GetComponent<gui>();
 			g.background = g.foreground = g.black = new Texture2D(60, 60);
@@ -107,9 +109,10 @@ public class ErosionTests
 		Mouse(Jack.transform.position, true);
 		Assert.Equal(1, E.mouseStatus);
 
-		Mouse(new Vector3(-3, 1, 8), false, 3);
-		Near(Jack.transform.position, new Vector3(-3, 0.5f, 8));
-		Mouse(new Vector3(-3, 1, 8), true);
+		// Carried, it keeps to the ground under the mouse.
+		Mouse(new Vector3(-20, 0, 15), false, 3);
+		Near(Jack.transform.position, new Vector3(-20, 0.5f, 15));
+		Mouse(new Vector3(-20, 0, 15), true);
 		Assert.Same(near, Jack.GetComponent<lumberjack>().target_tree);
 
 		// The strip's only tree goes.
@@ -138,9 +141,9 @@ public class ErosionTests
 			return t;
 		};
 
-		Assert.Contains(plant(new Vector3(8, 4, 5)), E.trees);
+		Assert.Contains(plant(new Vector3(8, 0, 5)), E.trees);
 		Assert.Equal(9, E.important_tree_count);
-		GameObject planted = plant(new Vector3(2, 4, 5));
+		GameObject planted = plant(new Vector3(2, 0, 5));
 		Assert.Equal(10, E.important_tree_count);
 		Assert.Contains(planted, E.trees);
 		Assert.Contains("You Win", RunToNextLevel());

@@ -146,10 +146,29 @@ public class RiverTests
 		{
 			d = River(new Vector3(5, 3, 10));
 			Box("bank", new Vector3(5, 1, 10), new Vector3(4, 2, 4), false).tag = "Terrain";
+			Box("field", new Vector3(20, 1, 10), new Vector3(4, 2, 4), false).tag = "Terrain";
 		});
 		Host.Run(3);
 		Assert.Equal(0f, d.transform.position.x, 2);
 		Assert.Equal(20f, d.transform.position.z, 0);
+		// Stuck outside every area, it goes back over the area it was last in.
+		d.transform.position = new Vector3(20, 3, 10);
+		Host.Run(3);
+		Assert.Equal(0f, d.transform.position.x, 2);
+		Assert.Equal(20f, d.transform.position.z, 0);
+	}
+
+	[Fact]
+	public void FishSwimsOffAndStartsAgainFromWhereItBegan()
+	{
+		GameObject fish = null;
+		Play.Start("river", () => (fish = new GameObject("fish", typeof(fishyfishfishyeah))).transform.position = new Vector3(1, 2, 3));
+		Host.Run(101, 1);
+		Assert.Equal(-1007f, fish.transform.position.z, 1);
+		Host.Step(1);
+		Assert.Equal(new Vector3(1, 2, 3), fish.transform.position);
+		Host.Step(1);
+		Assert.Equal(-7f, fish.transform.position.z, 1);
 	}
 
 	[Fact]

@@ -43,6 +43,12 @@ public class ScreenTests
 		Host.Press(KeyCode.Escape);
 		Host.Step();
 		Assert.True(Host.Quit);
+
+		// After the list's last level comes the menu.
+		Play.Start("movie", () => new GameObject("keys", typeof(backtomenu)));
+		Host.Press(KeyCode.F4);
+		Host.Step();
+		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
 	[Fact]
