@@ -191,12 +191,12 @@ public class Area : MonoBehaviour
 	
 	/// <summary>
 	/// Ratio of the in-row length to the out-row length, clamped to 0.6..3, so narrower outflow
-	/// speeds the current. With one out node i is 0 and the ratio becomes infinite, then clamps to
-	/// 3.
+	/// speeds the current. With one out node the out-row length is 0 and the ratio becomes
+	/// infinite, then clamps to 3.
 	/// </summary>
 	public float GetFlowScale ()
 	{
-		float i = 0f, o = 0f;
+		float inLength = 0f, outLength = 0f;
 		
 		Vector3? prev = null;
 		
@@ -204,7 +204,7 @@ public class Area : MonoBehaviour
 		{
 			if (prev != null)
 			{
-				o += Vector3.Distance (n.transform.position, (Vector3)prev);
+				inLength += Vector3.Distance (n.transform.position, (Vector3)prev);
 			}
 			prev = n.transform.position;
 		}
@@ -215,12 +215,12 @@ public class Area : MonoBehaviour
 		{
 			if (prev != null)
 			{
-				i += Vector3.Distance (n.transform.position, (Vector3)prev);
+				outLength += Vector3.Distance (n.transform.position, (Vector3)prev);
 			}
 			prev = n.transform.position;
 		}
 		
-		return Mathf.Clamp (o / i, 0.6f, 3f);
+		return Mathf.Clamp (inLength / outLength, 0.6f, 3f);
 	}
 	
 	void Start () 

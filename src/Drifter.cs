@@ -43,8 +43,8 @@ public class Drifter : MonoBehaviour
 		{
 			// Restore Areas
 			
-			Node[] nodes_simple = GameObject.FindObjectsOfType(typeof(Node)) as Node[];
-			foreach (Node node in nodes_simple)
+			Node[] nodes = GameObject.FindObjectsOfType(typeof(Node)) as Node[];
+			foreach (Node node in nodes)
 			{
 				node.CreateArea ();
 			}

@@ -64,10 +64,10 @@ public class PipeJoint : MonoBehaviour
     /// </summary>
     private void DoFlow(float delta)
     {
-        HashSet<PipeJoint> allowed = new HashSet<PipeJoint>();
+        HashSet<PipeJoint> countedSinks = new HashSet<PipeJoint>();
 
         float remaining = delta * Flow;
-        bool done = true;
+        bool firstPass = true;
 
         while (remaining > 0.0001f)
         {
@@ -104,10 +104,10 @@ public class PipeJoint : MonoBehaviour
                 {
                     PipeJoint otherJoint = (v.Value == v.Key.B) ? v.Key.A : v.Key.B;
 
-                    if (otherJoint.Flow < 0 && !allowed.Contains(otherJoint))
+                    if (otherJoint.Flow < 0 && !countedSinks.Contains(otherJoint))
                     {
                         remaining = Mathf.Max(0, remaining + otherJoint.Flow * delta);
-                        allowed.Add(otherJoint);
+                        countedSinks.Add(otherJoint);
                     }
 
                     foreach (var seg in otherJoint.Connections)
@@ -127,7 +127,7 @@ public class PipeJoint : MonoBehaviour
 
             // Only checked on the first pass: the sinks absorbed all of this frame's supply before
             // any water was added, so the network is complete.
-            if (done && remaining == 0)
+            if (firstPass && remaining == 0)
             {
                 StartWin();
             }
@@ -166,7 +166,7 @@ public class PipeJoint : MonoBehaviour
 
             remaining -= per * outlets.Count;
 
-            done = false;
+            firstPass = false;
         }
     }
 

@@ -48,7 +48,7 @@ public class ScoreKeeper : MonoBehaviour {
 		GUI.skin.font = this.HudFont;
 		// The right edge sits 32 px in from the screen edge. At a width of 1024, x = 1024 - 32 -
 		// 256 = 736.
-		GUI.Label(new Rect(Screen.width - XOffset - Width, XOffset, Width, Height), Score.ToString());
+		GUI.Label(new Rect(Screen.width - XOffset - Width, YOffset, Width, Height), Score.ToString());
 
 		GUI.skin.font = originalHudFont;
 		GUI.skin.GetStyle("Label").alignment = originalTextAnchor;

@@ -55,13 +55,13 @@ public class cowscript : MonoBehaviour {
             turned = true;
         } if (col.gameObject.name.Contains("fence")) {
             // Any enabled mesh on the fence or its children makes it block the cow.
-            Boolean old_fence = false;
-            MeshRenderer[] tmp = col.gameObject.GetComponentsInChildren<MeshRenderer>();
-            foreach (MeshRenderer meshRenderer in tmp) {
+            Boolean placed = false;
+            MeshRenderer[] meshRenderers = col.gameObject.GetComponentsInChildren<MeshRenderer>();
+            foreach (MeshRenderer meshRenderer in meshRenderers) {
                 if (meshRenderer.enabled)
-                    old_fence = true;
+                    placed = true;
             }
-            if (old_fence) {
+            if (placed) {
                 transform.Rotate(0, -180, 0);
                 turned = true;
             }

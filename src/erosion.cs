@@ -58,14 +58,14 @@ public class erosion : MonoBehaviour
         }
         // Seconds between lumberjack spawns; hand tracking gets 10 instead of 5, giving slower
         // players more time.
-        int y = 5;
+        int spawn_interval = 5;
         if (kinect)
         {
-            y = 10;
+            spawn_interval = 10;
         }
         // The timer only resets when a target was found, so after a failed attempt another jack is
         // tried on the very next frame.
-        if (spawn_timer > y)
+        if (spawn_timer > spawn_interval)
         {
             // Picks from the first four spawners only; the list needs at least four entries.
             GameObject spawner = spawners[Random.Range(0, 4)];
@@ -160,9 +160,9 @@ public class erosion : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(screenpoint);
         // A layer mask: the ray hits layer 10, the ground, only.
-        int distance = 1 << 10;
+        int ground_mask = 1 << 10;
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, Mathf.Infinity, distance))
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, ground_mask))
         {
             GameObject t = (GameObject)Instantiate(tree_prefab, hit.point, Quaternion.identity);
             // With the mouse the new tree sticks to the cursor until the next click; with hand

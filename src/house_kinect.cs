@@ -118,17 +118,17 @@ public class house_kinect : MonoBehaviour {
 			// the start pose.
 			float dist = (arm[0].transform.position-arm[1].transform.position).magnitude + (arm[1].transform.position-arm[2].transform.position).magnitude;
 			
-			Vector3 player1_hand = arm[0].transform.position + new Vector3(0,0,-dist);
+			Vector3 target = arm[0].transform.position + new Vector3(0,0,-dist);
 			
 			// Ready when the hand is within half an arm length of a point one arm length along -z
 			// from arm[0].
-			if (Vector3.Distance(player1_hand,hand.transform.position) < dist/2) {
+			if (Vector3.Distance(target,hand.transform.position) < dist/2) {
 				ready = true;
 			} else {
 				ready = false;
 			}
 			
-			float i = Vector3.Distance(player1_hand,hand.transform.position);
+			float i = Vector3.Distance(target,hand.transform.position);
 			
 			house_kinect player2 = other.GetComponent<house_kinect>();
 			

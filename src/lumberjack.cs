@@ -30,10 +30,10 @@ public class lumberjack : MonoBehaviour
             {
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             }
-            int distance = 1 << 10;
+            int ground_mask = 1 << 10;
             RaycastHit hit;
 
-            if (Physics.Raycast(ray, out hit, Mathf.Infinity, distance))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, ground_mask))
             {
                 // Keeps its own height and only takes x and z from the hit, so it slides along the
                 // ground.

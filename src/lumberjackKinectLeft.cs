@@ -60,20 +60,20 @@ public class lumberjackKinectLeft : MonoBehaviour {
                 started = true;
                 other.started = true;
                 other.CalculateMultipliers();
-                float thedist = this.transform.position.z - Camera.main.transform.position.z;
+                float depth = this.transform.position.z - Camera.main.transform.position.z;
                 // Viewport (0,0) is the bottom-left corner at this cursor's depth; an arm_length
                 // of exactly 1 makes the divisor zero.
-                Vector3 rightup = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, thedist));
-                xmultiplier = (transform.position.x - rightup.x) / (arm_length - 1) * 7;
-                ymultiplier = (transform.position.y - rightup.y) / (arm_length - 1) * 1.5f;
+                Vector3 corner = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, depth));
+                xmultiplier = (transform.position.x - corner.x) / (arm_length - 1) * 7;
+                ymultiplier = (transform.position.y - corner.y) / (arm_length - 1) * 1.5f;
                 last = arm[2].transform.position;
             }
         } else {            
-            Vector3 raw = (arm[2].transform.position-last);
+            Vector3 delta = (arm[2].transform.position-last);
             // Hand x drives cursor x and hand y drives cursor z, so the cursor stays on a flat
             // plane.
-            Vector3 temp = new Vector3(raw.x * xmultiplier, 0, raw.y * ymultiplier);
-            transform.Translate(temp);
+            Vector3 transform_delta = new Vector3(delta.x * xmultiplier, 0, delta.y * ymultiplier);
+            transform.Translate(transform_delta);
             // last is taken again every frame, so only each frame's hand movement is applied.
             last = arm[2].transform.position;
         }

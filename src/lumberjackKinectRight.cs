@@ -48,12 +48,12 @@ public class lumberjackKinectRight : MonoBehaviour {
     /// </summary>
     public void CalculateMultipliers() {
         float arm_length = (arm[0].transform.position - arm[1].transform.position).magnitude + (arm[1].transform.position - arm[2].transform.position).magnitude;
-        float thedist = this.transform.position.z - Camera.main.transform.position.z;
-        Vector3 rightup = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, thedist));
+        float depth = this.transform.position.z - Camera.main.transform.position.z;
+        Vector3 corner = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, depth));
         // x is negated because the corner is on the other side; cursor x 0, corner 5, arm 1.5
         // gives -(0-5)/0.5*7 = 70.
-        xmultiplier = -(transform.position.x - rightup.x) / (arm_length - 1) * 7;
-        ymultiplier = (transform.position.y - rightup.y) / (arm_length - 1) * 1.5f;
+        xmultiplier = -(transform.position.x - corner.x) / (arm_length - 1) * 7;
+        ymultiplier = (transform.position.y - corner.y) / (arm_length - 1) * 1.5f;
         last = arm[2].transform.position;
     }
 
@@ -74,11 +74,11 @@ public class lumberjackKinectRight : MonoBehaviour {
             }		
 
         } else {            
-            Vector3 raw = (arm[2].transform.position-last);
+            Vector3 delta = (arm[2].transform.position-last);
             // Hand y moves the cursor along z; last is taken again afterwards, so each frame's
             // delta is used once.
-            Vector3 temp = new Vector3(raw.x * xmultiplier, 0, raw.y * ymultiplier);
-            transform.Translate(temp);
+            Vector3 transform_delta = new Vector3(delta.x * xmultiplier, 0, delta.y * ymultiplier);
+            transform.Translate(transform_delta);
             last = arm[2].transform.position;
 
         }

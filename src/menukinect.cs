@@ -77,8 +77,8 @@ public class menukinect : MonoBehaviour {
 		
 		// The cursors are drawn at l and r, but menuscript draws the entries through its
 		// GUI.matrix, so the points are taken back through that matrix before the rects are tested.
-		float scale2 = Screen.height < 1000 ? Screen.height/1000f : 1f;
-		Matrix4x4 menu = Matrix4x4.TRS(new Vector3(0, scale2*200,0), Quaternion.identity, new Vector3(1, scale2, 1)).inverse;
+		float scale = Screen.height < 1000 ? Screen.height/1000f : 1f;
+		Matrix4x4 menu = Matrix4x4.TRS(new Vector3(0, scale*200,0), Quaternion.identity, new Vector3(1, scale, 1)).inverse;
 		Vector3 lm = menu.MultiplyPoint(l);
 		Vector3 rm = menu.MultiplyPoint(r);
 		
@@ -144,16 +144,16 @@ public class menukinect : MonoBehaviour {
 			
 			// A hand counts as held out when it is within half an arm length of a point one arm
 			// length along +z from its shoulder.
-			Vector3 player2_hand = left_arm[0].transform.position+new Vector3(0,0,dist);
+			Vector3 left_target = left_arm[0].transform.position+new Vector3(0,0,dist);
 			
-    		if (Vector3.Distance(player2_hand,left_arm[2].transform.position) < dist/2) {
+    		if (Vector3.Distance(left_target,left_arm[2].transform.position) < dist/2) {
 				ready = true;
 			} else {
 				ready = false;
 			}
 
-			Vector3 player1_hand = right_arm[0].transform.position+new Vector3(0,0,dist);
-			if (Vector3.Distance(player1_hand,right_arm[2].transform.position) < dist/2) {
+			Vector3 right_target = right_arm[0].transform.position+new Vector3(0,0,dist);
+			if (Vector3.Distance(right_target,right_arm[2].transform.position) < dist/2) {
 				// Start needs both hands held out in the same frame; the last positions are set
 				// here so the first cursor step is small.
 				if (ready)

@@ -18,16 +18,16 @@ public class menuscript : MonoBehaviour {
 	}
 	
 	void OnGUI() {
-		float scale2 = 1f;
+		float scale = 1f;
 		// Screens under 1000 pixels tall are scaled down vertically; taller screens are left at
 		// scale 1.
 		if (Screen.height < 1000) {
-			scale2 = Screen.height/1000f;
+			scale = Screen.height/1000f;
 		}
 		GUI.DrawTexture(new Rect(50,Screen.height/2-logo.height/2,logo.width,logo.height),logo);
 		// This matrix applies to all GUI drawn after it, so the logo is drawn first and stays
 		// unscaled.
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0, scale2*200,0), Quaternion.AngleAxis(0, Vector3.up), new Vector3(1, scale2, 1));
+		GUI.matrix = Matrix4x4.TRS(new Vector3(0, scale*200,0), Quaternion.AngleAxis(0, Vector3.up), new Vector3(1, scale, 1));
 		if (mk) {
 		if (mk.start_timer > 0) {
 			// The box grows upward from the bottom of the entry as the timer rises. For example,

@@ -34,10 +34,10 @@ public class mytree : MonoBehaviour
             {
                 ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             }
-            int distance = 1 << 10;
+            int ground_mask = 1 << 10;
             RaycastHit hit;
 
-            if (Physics.Raycast(ray, out hit, Mathf.Infinity, distance))
+            if (Physics.Raycast(ray, out hit, Mathf.Infinity, ground_mask))
             {
                 transform.position = new Vector3(hit.point.x, transform.position.y, hit.point.z);
             }
