@@ -92,8 +92,7 @@ public class Area : MonoBehaviour
 
 	private Plane GenerateBestFitPlane ()
 	{
-		Matrix4x4 h;
-		h = new Matrix4x4 ();
+		Matrix4x4 h = new Matrix4x4 ();
 		
 		Vector3 s = Vector3.zero;
 		foreach (Node n in ins)

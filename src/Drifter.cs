@@ -68,7 +68,7 @@ public class Drifter : MonoBehaviour
 			recentMovementQueue.Enqueue (diff);
 			// Running mean of the last 30 per-step moves, updated in O(1) by swapping the oldest
 			// sample for the newest.
-			recentMovement += (diff - oldDiff) / ((float)recentMovementCount);
+			recentMovement += (diff - oldDiff) / recentMovementCount;
 
 			Area area = FindContainingArea ();
 			if (area)

@@ -65,8 +65,6 @@ public class FollowCamera : MonoBehaviour
 		tnorm.CopyTo(tmerged, tinv.Length);
 
 		river.GetComponent<MeshFilter> ().mesh.SetTriangles (tmerged, 0);
-
-		return;
 	}
 	
 	void FixedUpdate () 
@@ -87,7 +85,7 @@ public class FollowCamera : MonoBehaviour
 		
 		Vector3 oldDiff = diffQueue.Dequeue ();
 		diffQueue.Enqueue (diff);
-		diffAvg += (diff - oldDiff) / ((float)diffQueue.Count);
+		diffAvg += (diff - oldDiff) / diffQueue.Count;
 		
 		Vector3 drift = diffAvg;
 		drift.y = 0;
@@ -217,8 +215,6 @@ public class FollowCamera : MonoBehaviour
 			{
 				inverted = false;
 			}
-
-			return;
 		}
 	}
 

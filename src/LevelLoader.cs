@@ -29,7 +29,7 @@ public class LevelLoader : MonoBehaviour {
 		// A name not in the list gives -1, so the first level loads; after the last one the menu
 		// loads.
 		int levelIndex = levels.IndexOf (curLevel);
-		Application.LoadLevel (levelIndex + 1 < levels.Count ? levels[(levelIndex + 1)] : "Menu");
+		Application.LoadLevel (levelIndex + 1 < levels.Count ? levels[levelIndex + 1] : "Menu");
 	}
 
 }

@@ -43,7 +43,7 @@ public class Node : MonoBehaviour
 			do {
 				ins.Add (n);
 				n = n.siblingRight;
-			} while ((bool)n && !n.siblingLeft.childRight);
+			} while (n && !n.siblingLeft.childRight);
 			
 			n = childLeft;
 			outs.Add (n);
@@ -51,7 +51,7 @@ public class Node : MonoBehaviour
 			do {
 				outs.Add (n);
 				n = n.siblingRight;
-			} while ((bool)n && !n.siblingLeft.parentRight);
+			} while (n && !n.siblingLeft.parentRight);
 			
 			// Both rows must end on the same right edge; otherwise no area is made.
 			if (ins[ins.Count - 1].childRight != outs[outs.Count - 1])

@@ -193,7 +193,7 @@ public class PipeJoint : MonoBehaviour
     {
         if(!Overflowing)
         {
-            GameObject g = Instantiate(PipeGrid.Overflow, position, Quaternion.identity) as GameObject;
+            Instantiate(PipeGrid.Overflow, position, Quaternion.identity);
             Overflowing = true;
         }
     }

@@ -97,7 +97,7 @@ public class PipeTilePickup : PipeTile {
 	}
 
 	public void RotateRandom() {
-		int turns = UnityEngine.Random.Range(0, 6);
+		int turns = UnityEngine.Random.Range(0, Sides);
 		for (int i = 0; i < turns; i++) {
 			RotateRight();
 		}

@@ -22,7 +22,7 @@ public class cow_spawner : MonoBehaviour {
         // each second.
         if (spawn_timer > 1) {
             spawn_timer = 0;
-            float roll = (int) Random.Range(0, 100);
+            float roll = Random.Range(0, 100);
             if (roll < probability) {
                 Instantiate(cow, transform.position, transform.rotation);
             }

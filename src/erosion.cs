@@ -188,7 +188,7 @@ public class erosion : MonoBehaviour
             return;
         }
         // Relies on important having been set by ImportanceCheck before the tree is added.
-        if (t.GetComponent<mytree>().important == true)
+        if (t.GetComponent<mytree>().important)
         {
             important_tree_count++;
         }
@@ -197,7 +197,7 @@ public class erosion : MonoBehaviour
 
     public void RemoveTree(GameObject t)
     {
-        if (t.GetComponent<mytree>().important == true)
+        if (t.GetComponent<mytree>().important)
         {
             important_tree_count--;
         }
@@ -229,10 +229,7 @@ public class erosion : MonoBehaviour
             }
         }
 
-        Vector3 myVector = hLeft.transform.position - transform.position;
         Vector3 screenPoint = Camera.mainCamera.WorldToScreenPoint(hLeft.transform.position);
-
-        Ray ray = new Ray(transform.position + myVector / 5, myVector);
 
         // GUI rects measure y from the top while screen points measure it from the bottom, hence
         // Screen.height - y.

@@ -193,20 +193,10 @@ public class gui : MonoBehaviour
         }
         if (emaster.mouseStatus == 1)
         {
-            GUI.Box(new Rect(
-                lumber_release_up.xMin,
-                lumber_release_up.yMin,
-                lumber_release_up.width,
-                lumber_release_up.height),
-                "Drop Lumberjack");
+            GUI.Box(lumber_release_up, "Drop Lumberjack");
             if (emaster.kinectSelection == "lumber_release")
             {
-                GUI.Box(new Rect(
-                    lumber_release_down.xMin,
-                    lumber_release_down.yMin,
-                    lumber_release_down.width,
-                    lumber_release_down.height),
-                    "Drop it now!");
+                GUI.Box(lumber_release_down, "Drop it now!");
             }
         }
     }

@@ -75,11 +75,6 @@ public class house_kinect : MonoBehaviour {
 	}
 	
 	void CheckSelect() {
-		Vector3 direction = transform.position-cam.transform.position;
-		Vector3 pos = Camera.mainCamera.WorldToScreenPoint(transform.position);
-		Ray ray = new Ray(transform.position+direction/5,direction); //cast from this->other
-		RaycastHit hit;
-		
 		Vector3 pos1 = Camera.main.WorldToScreenPoint(transform.position);
 		Vector3 pos2 = Camera.main.WorldToScreenPoint(other.transform.position);
 		
@@ -127,8 +122,6 @@ public class house_kinect : MonoBehaviour {
 			} else {
 				ready = false;
 			}
-			
-			float i = Vector3.Distance(target,hand.transform.position);
 			
 			house_kinect player2 = other.GetComponent<house_kinect>();
 			

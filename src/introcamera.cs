@@ -27,8 +27,7 @@ public class introcamera : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		guiActive = true;
-		GameObject[] objs;
-		objs = GameObject.FindGameObjectsWithTag("DeleteOnTouchdown");
+		GameObject[] objs = GameObject.FindGameObjectsWithTag("DeleteOnTouchdown");
 		foreach(GameObject obj in objs){
 			Destroy(obj);
 		}

@@ -160,10 +160,6 @@ public class menukinect : MonoBehaviour {
 					started = true;
 				last_left = left_hand.transform.position;
 				last_right = right_hand.transform.position;
-				
-				float z_l = left_hand.transform.position.z-Camera.main.transform.position.z;
-				float z_r = right_hand.transform.position.z-Camera.main.transform.position.z;
-				Vector3 pos_l = Camera.main.ViewportToWorldPoint(new Vector3(0,0,z_l)); // extreme positions
 			}
 			}  else {
 			// The per-frame hand change becomes a cursor translation; last_left is updated
