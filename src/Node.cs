@@ -17,7 +17,7 @@ public class Node : MonoBehaviour
 		if (childRight)
 		{
 			childRight.parentRight = this;
-		};
+		}
 		if (siblingRight)
 		{
 			siblingRight.siblingLeft = this;

@@ -126,7 +126,7 @@ public class PipeTilePickup : PipeTile {
 			return;
 		}
 
-		transform.Rotate(new Vector3(0.0f, 60.0f, 0.0f));;
+		transform.Rotate(new Vector3(0.0f, 60.0f, 0.0f));
 
 		PipeJoint tmp = E;
 		E = SE;

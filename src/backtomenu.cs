@@ -12,8 +12,7 @@ public class backtomenu : MonoBehaviour {
 	void Update () {
 	    if(Input.GetKeyDown(KeyCode.Backspace))
 	    {
-	        Application
-              .LoadLevel("Menu");
+	        Application.LoadLevel("Menu");
 	    }
 
 	    if (Input.GetKeyDown (KeyCode.F4)) {

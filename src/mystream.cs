@@ -23,7 +23,7 @@ public class mystream : MonoBehaviour {
 		setRipVeg(mystream_settings.ripVeg);
 		setMacroInverts(mystream_settings.macroinverts);
 		setTrashLevel(mystream_settings.trashLevel);
-		setTurbidity(mystream_settings.turbidtyLevel);
+		setTurbidity(mystream_settings.turbidityLevel);
 		// Flush pushes the tree and detail changes made above to the active terrain so they show
 		// in the first frame.
 		myTerrain.Flush ();

@@ -110,7 +110,7 @@ public class mystream_form : MonoBehaviour {
 		if(GUILayout.Button("Submit")){
 			mystream_settings.curvature = curvature;
 			mystream_settings.waterLevel = waterLevel;
-			mystream_settings.turbidtyLevel = turbidityLevel;
+			mystream_settings.turbidityLevel = turbidityLevel;
 			mystream_settings.canopyCover = canopyCover;
 			mystream_settings.ripVeg = ripVeg;
 			mystream_settings.substrateSize = substrateSize;

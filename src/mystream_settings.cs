@@ -6,7 +6,7 @@ using UnityEngine;
 public class mystream_settings : MonoBehaviour {
 	public static int curvature;
 	public static int waterLevel;
-	public static int turbidtyLevel;
+	public static int turbidityLevel;
 	public static int canopyCover;
 	public static int ripVeg;
 	public static int substrateSize;

@@ -18,7 +18,7 @@ public class MystreamTests
 	static void Answer(int curve, int water, int turbidity, int canopy, int veg, int substrate, int trash, int inverts)
 	{
 		mystream_settings.curvature = curve; mystream_settings.waterLevel = water;
-		mystream_settings.turbidtyLevel = turbidity; mystream_settings.canopyCover = canopy;
+		mystream_settings.turbidityLevel = turbidity; mystream_settings.canopyCover = canopy;
 		mystream_settings.ripVeg = veg; mystream_settings.substrateSize = substrate;
 		mystream_settings.trashLevel = trash; mystream_settings.macroinverts = inverts;
 	}
