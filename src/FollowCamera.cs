@@ -178,18 +178,18 @@ public class FollowCamera : MonoBehaviour
 		float height = 2f * camera.nearClipPlane * Mathf.Tan (camera.fieldOfView * 0.5f * Mathf.Deg2Rad);
 		float width = height * camera.aspect;
 		
-		Vector3 topleft = transform.position + transform.rotation * new Vector3 (-width / 2f, -height / 2f, zoffset);
-		Vector3 topright = transform.position + transform.rotation * new Vector3 (width / 2f, -height / 2f, zoffset);
+		Vector3 botleft = transform.position + transform.rotation * new Vector3 (-width / 2f, -height / 2f, zoffset);
+		Vector3 botright = transform.position + transform.rotation * new Vector3 (width / 2f, -height / 2f, zoffset);
 		
-		Vector3 botleft = transform.position + transform.rotation * new Vector3 (-width / 2f, height / 2f, zoffset);
-		Vector3 botright = transform.position + transform.rotation * new Vector3 (width / 2f, height / 2f, zoffset);
+		Vector3 topleft = transform.position + transform.rotation * new Vector3 (-width / 2f, height / 2f, zoffset);
+		Vector3 topright = transform.position + transform.rotation * new Vector3 (width / 2f, height / 2f, zoffset);
 		
 		float d1, d2, d3, d4;
 		//Note: booleans are hold-overs from author's old methodology
-		bool b1 = camera_area.plane.Raycast(new Ray (topleft, Vector3.down), out d1);
-		bool b2 = camera_area.plane.Raycast(new Ray (topright, Vector3.down), out d2);
-		bool b3 = camera_area.plane.Raycast(new Ray (botleft, Vector3.down), out d3);
-		bool b4 = camera_area.plane.Raycast(new Ray (botright, Vector3.down), out d4);
+		bool b1 = camera_area.plane.Raycast(new Ray (botleft, Vector3.down), out d1);
+		bool b2 = camera_area.plane.Raycast(new Ray (botright, Vector3.down), out d2);
+		bool b3 = camera_area.plane.Raycast(new Ray (topleft, Vector3.down), out d3);
+		bool b4 = camera_area.plane.Raycast(new Ray (topright, Vector3.down), out d4);
 		
 		float dist = -camera_area.plane.GetDistanceToPoint(transform.position);
 		if (!camera_area.plane.GetSide(transform.position))
